@@ -17,6 +17,7 @@ public class LogInTest : MonoBehaviour
     public Text tipText;
 
     private bool isClickLogin;
+    [SerializeField]
     private string postUrl2 = "http://203.0.113.10/portal/api/dangerous/info/login";//正式日志登录地址
     void Start()
     {

@@ -1,0 +1,4 @@
+public static class GlobeV
+{
+    public static string IP;
+}
