@@ -91,6 +91,7 @@ public class LogInTest : MonoBehaviour
 			Debug.Log(jsonData["msg"]);
 			tipText.text = jsonData["msg"].ToString();
 		}
+		request.Dispose();
     }
     //登录
     public void ClickLoginBut()

@@ -162,6 +162,7 @@ public class LogInTest1 : MonoBehaviour
                 tipText.text = "请重新输入";
             }
         }
+        request.Dispose();
     }
 
     //注册

@@ -156,6 +156,7 @@ public class LogInTest2 : MonoBehaviour
                 tipText.text = "登录有误请重新输入";
             }       
         }
+        webRequest.Dispose();
     }
 
     //登录

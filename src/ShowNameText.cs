@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 [System.Serializable]
 public struct MouseSettings
 {
@@ -51,51 +50,5 @@ public struct AlignTarget
         this.distance = distance;
         this.angleRange = angleRange;
         this.distanceRange = distanceRange;
-    }
-}
-public class ShowName : MonoBehaviour
-{
-    public Text text1;
-    public Text text2;
-    // Use this for initialization
-    void Start()
-    {
-        text1.text = PlayerPrefs.GetString("UserID");
-        text2.text = PlayerPrefs.GetString("UserID");
-    }
-    public void DeletePrefs()
-    {
-        PlayerPrefs.DeleteAll();
-    }
-}
-public class UIFollow : MonoBehaviour
-{
-    [SerializeField]
-    private RectTransform rectTrans;
-    public Vector2 offset; // 2D偏移量（X/Y轴）
-    private void Update()
-    {
-
-        Vector2 pos = Camera.main.WorldToScreenPoint(transform.position);
-        rectTrans.position = pos + offset;
-    }
-}
-public class UIUseMousePos : MonoBehaviour
-{
-    public Vector2 offset; 
-    public Canvas myCanvas;
-    void Start()
-    {
-        
-    }
-
-    void Update()
-    {
-        Vector2 pos = Vector2.zero;
-
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(myCanvas.transform as RectTransform, Input.mousePosition, myCanvas.worldCamera, out pos);
-
-        transform.localPosition = pos;    
-
     }
 }

@@ -390,6 +390,13 @@ namespace UnityEngine.Networking
             }
             return new AsyncOperation();
         }
+
+        // Lets go of the handlers, as Unity does.
+        public void Dispose()
+        {
+            uploadHandler = null;
+            downloadHandler = null;
+        }
     }
 
     public class UploadHandlerRaw(byte[] data)
