@@ -54,7 +54,7 @@ public static class Host
         switch (name)
         {
             case "login":
-                SetSerialized(Bind(new GameObject("LogInTest").AddComponent<LogInTest>()), "postUrl2", PortalLogin);
+                SetSerialized(Bind(new GameObject("LogInTest").AddComponent<LogInTest>()), "postUrl", PortalLogin);
                 break;
             case "register":
                 Bind(new GameObject("LogInTest1").AddComponent<LogInTest1>());

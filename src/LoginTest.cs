@@ -18,7 +18,7 @@ public class LogInTest : MonoBehaviour
 
     private bool isClickLogin;
     [SerializeField]
-    private string postUrl2 = "http://203.0.113.10/portal/api/dangerous/info/login";//正式日志登录地址
+    private string postUrl = "http://203.0.113.10/portal/api/dangerous/info/login";//正式日志登录地址
     void Start()
     {
         EventSystem.current.SetSelectedGameObject(phoneNumber.gameObject);
@@ -37,7 +37,7 @@ public class LogInTest : MonoBehaviour
         {
             if (phoneNumber.text != "" && passWordText.text != "")
             {
-                StartCoroutine(Post2());
+                StartCoroutine(PostForm());
 
 
                 isClickLogin = false;
@@ -77,11 +77,11 @@ public class LogInTest : MonoBehaviour
         }
     }
 
-    IEnumerator Post2(){
+    IEnumerator PostForm(){
         WWWForm wwwForm = new WWWForm ();
         wwwForm.AddField (phone, phoneNumber.text);
         wwwForm.AddField (password,passWordText.text);
-        UnityWebRequest request = UnityWebRequest.Post(postUrl2, wwwForm); 
+        UnityWebRequest request = UnityWebRequest.Post(postUrl, wwwForm); 
 		yield return request.SendWebRequest();  
 	    if (request.isHttpError || request.isNetworkError) {
 			Debug.LogError(request.error);

@@ -11,7 +11,7 @@ using EventSystem = UnityEngine.EventSystems.EventSystem;
 
 public class LogInTest1 : MonoBehaviour
 {
-    private string postUrl2;
+    private string postUrl;
     public InputField teamID; //队号
     public InputField jingSaiXuKe;//用户许可证编号
     public InputField teamXuKeID;//团队许可证编号
@@ -36,7 +36,7 @@ public class LogInTest1 : MonoBehaviour
                 UrlData urlData = JsonMapper.ToObject<UrlData>(jsonText);
 
                 // 获取指定参数
-                postUrl2 = urlData.register;
+                postUrl = urlData.register;
                 
 
                 Debug.Log("当前注册地址：" + urlData.register);
@@ -89,7 +89,7 @@ public class LogInTest1 : MonoBehaviour
         }
     }
 
-    IEnumerator Post2(){
+    IEnumerator PostForm(){
         WWWForm wwwForm = new WWWForm ();
         wwwForm.AddField("team_order",teamID.text);
         wwwForm.AddField("license1",jingSaiXuKe.text);
@@ -97,7 +97,7 @@ public class LogInTest1 : MonoBehaviour
         wwwForm.AddField("name",userName.text);
         wwwForm.AddField("email", emailNum.text);
         wwwForm.AddField("password",passWordNum.text);
-        UnityWebRequest request = UnityWebRequest.Post(postUrl2, wwwForm); 
+        UnityWebRequest request = UnityWebRequest.Post(postUrl, wwwForm); 
 		yield return request.SendWebRequest();  
 	    if (request.isHttpError || request.isNetworkError) {
 		    Debug.LogError("网络错误："+request.error);
@@ -138,7 +138,7 @@ public class LogInTest1 : MonoBehaviour
             password = "***",
         }));
         byte[] jsonBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr);
-        var request = new UnityWebRequest(postUrl2, "POST");
+        var request = new UnityWebRequest(postUrl, "POST");
         request.uploadHandler = new UploadHandlerRaw(jsonBytes);
         request.downloadHandler = new DownloadHandlerBuffer();
         request.SetRequestHeader("Content-Type", "application/json");

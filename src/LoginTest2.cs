@@ -11,7 +11,7 @@ using EventSystem = UnityEngine.EventSystems.EventSystem;
 
 public class LogInTest2 : MonoBehaviour
 {
-    private string postUrl2;
+    private string postUrl;
     //邮箱登录
     public InputField emailNumber;
     public InputField passWordText;
@@ -35,7 +35,7 @@ public class LogInTest2 : MonoBehaviour
                 UrlData urlData = JsonMapper.ToObject<UrlData>(jsonText);
 
                 // 获取指定参数
-                postUrl2 = urlData.logIn;
+                postUrl = urlData.logIn;
                 Debug.Log("当前登录地址：" + urlData.logIn);
                 GlobeV.IP = urlData.ip;
                 Debug.Log("当前加载地址：" + urlData.ip);
@@ -91,11 +91,11 @@ public class LogInTest2 : MonoBehaviour
         }
     }
 
-    IEnumerator Post2(){
+    IEnumerator PostForm(){
         WWWForm wwwForm = new WWWForm ();
         wwwForm.AddField ("email", emailNumber.text);
         wwwForm.AddField ("password",passWordText.text);
-        UnityWebRequest request = UnityWebRequest.Post(postUrl2, wwwForm); 
+        UnityWebRequest request = UnityWebRequest.Post(postUrl, wwwForm); 
 		yield return request.SendWebRequest();  
 	    if (request.isHttpError || request.isNetworkError) {
 			Debug.LogError("网络错误："+request.error);
@@ -131,7 +131,7 @@ public class LogInTest2 : MonoBehaviour
         
         string jsonStr = JsonMapper.ToJson(formData);
         Debug.LogError("发送的Json：" + JsonMapper.ToJson(new Root { email = formData.email, password = "***" }));
-        var webRequest = new UnityWebRequest(postUrl2, "POST");
+        var webRequest = new UnityWebRequest(postUrl, "POST");
         byte[] jsonBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr);
         webRequest.uploadHandler = new UploadHandlerRaw(jsonBytes);
         webRequest.downloadHandler = new DownloadHandlerBuffer();
