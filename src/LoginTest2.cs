@@ -101,9 +101,8 @@ public class LogInTest2 : MonoBehaviour
 			Debug.LogError("网络错误："+request.error);
 	    } else {
             // Show results as text
-			var jsonStr = request.downloadHandler.text;
-			var jsonData = JsonMapper.ToObject(jsonStr);
-			Debug.LogError(jsonData.IsObject && ((IDictionary)jsonData).Contains("msg") ? jsonData["msg"] : null);
+			var jsonData = JsonMapper.ToObject(request.downloadHandler.text);
+			Debug.LogError(jsonData.IsObject && jsonData.ContainsKey("msg") ? jsonData["msg"] : null);
             dayin.text = jsonData.ToString();
             if (jsonData["msg"].ToString() == "success")
             {
@@ -141,9 +140,8 @@ public class LogInTest2 : MonoBehaviour
             Debug.LogError("网络错误："+webRequest.error);
         } else {
             // Show results as text
-            var jsonStrres = webRequest.downloadHandler.text;
-            var jsonData = JsonMapper.ToObject(jsonStrres);
-            Debug.LogError(jsonData.IsObject && ((IDictionary)jsonData).Contains("msg") ? jsonData["msg"] : null);
+            var jsonData = JsonMapper.ToObject(webRequest.downloadHandler.text);
+            Debug.LogError(jsonData.IsObject && jsonData.ContainsKey("msg") ? jsonData["msg"] : null);
             dayin.text = jsonData.ToString();
             if (jsonData["msg"].ToString() == "success")
             {
