@@ -10,16 +10,16 @@ namespace ZenFulcrum.EmbeddedBrowser
         public float size;
         public void Start()
         {
-            base.GetComponent<Browser>().SetNewWindowHandler(Browser.NewWindowAction.NewBrowser, this);
+            GetComponent<Browser>().SetNewWindowHandler(Browser.NewWindowAction.NewBrowser, this);
         }
         
         public Browser CreateBrowser(Browser parent)
         {
-            GameObject gameObject = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-            gameObject.AddComponent<Rigidbody>();
-            gameObject.transform.localScale = new Vector3(size, size, size);
-            gameObject.transform.position = this.spawnPosition.position + Vector3.one * UnityEngine.Random.value * 0.01f;
-            Browser browser = gameObject.AddComponent<Browser>();
+            GameObject ball = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+            ball.AddComponent<Rigidbody>();
+            ball.transform.localScale = new Vector3(size, size, size);
+            ball.transform.position = spawnPosition.position + Vector3.one * UnityEngine.Random.value * 0.01f;
+            Browser browser = ball.AddComponent<Browser>();
             browser.UIHandler = null;
             browser.Resize(110, 110);
             return browser;
